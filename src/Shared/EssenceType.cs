@@ -1,0 +1,13 @@
+namespace BeastBreaker.Shared
+{
+    /// <summary>
+    /// Essence kinds. None means no essence.
+    /// </summary>
+    public enum EssenceType
+    {
+        None,
+        Explosive,
+        Poison,
+        Acid
+    }
+}
