@@ -1,0 +1,9 @@
+namespace BeastBreaker.Data
+{
+    /// <summary>
+    /// An item that fills one of the consumable slots.
+    /// </summary>
+    public class ConsumableData
+    {
+    }
+}
