@@ -27,9 +27,9 @@ namespace BeastBreaker.Example
     /// </summary>
     public static class Scene
     {
-        public static T Add<T>(string name, Component parent) where T : Component
+        public static T Add<T>(string name, Component parent, params Type[] components) where T : Component
         {
-            GameObject go = new GameObject(name);
+            GameObject go = new GameObject(name, components);
             go.transform.SetParent(parent?.transform);
             return go.AddComponent<T>();
         }
@@ -89,10 +89,8 @@ namespace BeastBreaker.Example
 
         public static HoverPopup BuildHoverPopup(Transform canvas, HoverPopup.AttachDirection direction)
         {
-            GameObject go = new GameObject("HoverPopup", typeof(RectTransform));
-            go.transform.SetParent(canvas);
-            ((RectTransform)go.transform).sizeDelta = new Vector2(200, 100);
-            HoverPopup popup = go.AddComponent<HoverPopup>();
+            HoverPopup popup = Add<HoverPopup>("HoverPopup", canvas, typeof(RectTransform));
+            popup.GetComponent<RectTransform>().sizeDelta = new Vector2(200, 100);
             popup.attachDirection = direction;
             return popup;
         }

@@ -352,10 +352,10 @@ namespace UnityEngine
 
     public class Renderer : Component
     {
-        private MaterialPropertyBlock block = new MaterialPropertyBlock();
+        private Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
 
-        public void SetPropertyBlock(MaterialPropertyBlock properties) => block.textures = new Dictionary<string, Texture>(properties.textures);
-        public void GetPropertyBlock(MaterialPropertyBlock dest) => dest.textures = new Dictionary<string, Texture>(block.textures);
+        public void SetPropertyBlock(MaterialPropertyBlock properties) => textures = new Dictionary<string, Texture>(properties.textures);
+        public void GetPropertyBlock(MaterialPropertyBlock dest) => dest.textures = new Dictionary<string, Texture>(textures);
     }
 
     public class RequireComponent : Attribute
