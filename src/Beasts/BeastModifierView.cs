@@ -29,7 +29,7 @@ namespace BeastBreaker.Beasts
                 // None and any unhandled type show a visible marker instead of leaving the
                 // previous text in place.
                 default:
-                    textField.text = $"error";
+                    textField.text = "error";
                     break;
             }
         }
